@@ -15,6 +15,7 @@ public static class Host
 	static readonly Dictionary<GameObject, Action> buttons = new Dictionary<GameObject, Action>();
 	static readonly List<UILabel> labels = new List<UILabel>();
 	static TextWriter output;
+	static bool laidOut;
 
 	public static void Main() => Run(Console.In, Console.Out);
 
@@ -30,7 +31,6 @@ public static class Host
 	{
 		output = writer;
 		Engine.Begin(writer, levels);
-		Engine.Frame(FrameLength);
 		Screen();
 	}
 
@@ -94,8 +94,12 @@ public static class Host
 		return GameObject.FindGameObjectsWithTag(tag).OrderBy(o => Vector3.Distance(o.transform.position, at)).FirstOrDefault();
 	}
 
+	// A level just laid out is first seen after its first frame.
 	static void Screen()
 	{
+		if (laidOut)
+			Engine.Frame(FrameLength);
+		laidOut = false;
 		output.WriteLine("== " + levels[Application.loadedLevel].name);
 		output.WriteLine("labels: " + string.Join(" ", labels.Where(l => l.gameObject.activeInHierarchy).Select(l => l.gameObject.name + "=" + l.text)));
 		output.WriteLine("buttons: " + string.Join(" ", buttons.Keys.Where(b => b.activeInHierarchy).Select(b => b.name)));
@@ -145,6 +149,7 @@ public static class Host
 
 	static void Menu()
 	{
+		laidOut = true;
 		buttons.Clear();
 		labels.Clear();
 		var menu = Child(null, "Menu");
@@ -169,6 +174,7 @@ public static class Host
 
 	static void Game()
 	{
+		laidOut = true;
 		buttons.Clear();
 		labels.Clear();
 		var spin = Sound(Child(null, "spinScene", "Spinscene"));
