@@ -63,6 +63,7 @@ public static class Host
 					Input.touches = new[] { touch };
 					Engine.Frame(FrameLength);
 				}
+				Engine.Frame(FrameLength);
 				break;
 			case "escape":
 				Engine.keyDown = KeyCode.Escape;
