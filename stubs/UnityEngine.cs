@@ -102,10 +102,8 @@ namespace UnityEngine
 		public GameObject gameObject;
 		public Transform transform => gameObject.transform;
 		public string tag => gameObject.tag;
-		public Collider collider => gameObject.collider;
 		public Animation animation => gameObject.animation;
 		public AudioSource audio => gameObject.audio;
-		public Rigidbody rigidbody => gameObject.rigidbody;
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 		internal virtual Component Copy() => (Component)MemberwiseClone();
 	}
@@ -211,8 +209,6 @@ namespace UnityEngine
 			float m = d.magnitude;
 			return m <= maxDistanceDelta || m == 0 ? target : current + d * (maxDistanceDelta / m);
 		}
-
-		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
 	public struct Quaternion

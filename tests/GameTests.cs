@@ -44,7 +44,7 @@ public class GameTests
 		Assert.Equal(40, Runner.speed);
 		Host.Do("swipe up");
 		Host.Do("wait 0.9");
-		Assert.Equal(1.6f, ((BoxCollider)Horse.collider).center.y);
+		Assert.Equal(1.6f, ((BoxCollider)Horse.gameObject.collider).center.y);
 		Host.Do("wait 110");
 		Assert.True(Count("SaveMe") > 0);
 		Assert.Equal(40, Runner.speed);
@@ -54,16 +54,16 @@ public class GameTests
 	public void SwipesJumpOnlyWhenGroundedChangeLanesAndTilesLand()
 	{
 		Game("wait 1", "touch Horse StraightTile");
-		var box = (BoxCollider)Horse.collider;
+		var box = (BoxCollider)Horse.gameObject.collider;
 		Assert.True(Sound("AudioHorseRunning").isPlaying);
 		Host.Do("swipe up");
 		Assert.False(Runner.grounded);
-		Assert.Equal(6, Horse.rigidbody.velocity.y);
+		Assert.Equal(6, Horse.gameObject.rigidbody.velocity.y);
 		Assert.Equal(3.8f, box.center.y);
 		Assert.False(Sound("AudioHorseRunning").isPlaying);
-		Horse.rigidbody.velocity = new Vector3();
+		Horse.gameObject.rigidbody.velocity = new Vector3();
 		Host.Do("swipe up");
-		Assert.Equal(0, Horse.rigidbody.velocity.y);
+		Assert.Equal(0, Horse.gameObject.rigidbody.velocity.y);
 		Host.Do("wait 0.9");
 		Assert.Equal(3.8f, box.center.y);
 		Host.Do("wait 0.4");

@@ -18,30 +18,19 @@ public class MenuTests
 		Assert.Contains("interstitial loaded", output);
 	}
 
-	[Fact]
-	public void MusicButtonsSwapAndStoreTheSetting()
+	[Theory]
+	[InlineData("MusicOn", "MusicOff", "MusicOn")]
+	[InlineData("SoundOn", "SoundOff", "SoundsOn")]
+	public void OnAndOffButtonsSwapAndStoreTheSetting(string on, string off, string key)
 	{
-		var output = Play("tap MusicOn", "wait 1");
+		var output = Play("tap " + on, "wait 1");
 		Assert.Contains("interstitial shown", output.ToString());
-		Assert.Equal(2, PlayerPrefs.GetInt("MusicOn"));
-		Assert.True(!Shown("MusicOn") && Shown("MusicOff"));
-		Host.Do("tap MusicOff");
+		Assert.Equal(2, PlayerPrefs.GetInt(key));
+		Assert.True(!Shown(on) && Shown(off));
+		Host.Do("tap " + off);
 		Host.Do("wait 1");
-		Assert.Equal(1, PlayerPrefs.GetInt("MusicOn"));
-		Assert.True(Shown("MusicOn") && !Shown("MusicOff"));
-	}
-
-	[Fact]
-	public void SoundButtonsSwapAndStoreTheSetting()
-	{
-		var output = Play("tap SoundOn", "wait 1");
-		Assert.Contains("interstitial shown", output.ToString());
-		Assert.Equal(2, PlayerPrefs.GetInt("SoundsOn"));
-		Assert.True(!Shown("SoundOn") && Shown("SoundOff"));
-		Host.Do("tap SoundOff");
-		Host.Do("wait 1");
-		Assert.Equal(1, PlayerPrefs.GetInt("SoundsOn"));
-		Assert.True(Shown("SoundOn") && !Shown("SoundOff"));
+		Assert.Equal(1, PlayerPrefs.GetInt(key));
+		Assert.True(Shown(on) && !Shown(off));
 	}
 
 	[Fact]
