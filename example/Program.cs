@@ -11,10 +11,9 @@ using UnityEngine;
 public static class Host
 {
 	const float FrameLength = 1 / 30f;
-	static readonly (string name, Action layOut)[] levels = { ("MainManu", Menu), ("ArcharRun", Game) };
+	static readonly (string name, Action layOut)[] levels = { ("MainManu", () => LayOut(Menu)), ("ArcharRun", () => LayOut(Game)) };
 	static readonly Dictionary<GameObject, Action> buttons = new Dictionary<GameObject, Action>();
 	static readonly List<UILabel> labels = new List<UILabel>();
-	static TextWriter output;
 	static bool laidOut;
 
 	public static void Main() => Run(Console.In, Console.Out);
@@ -29,7 +28,6 @@ public static class Host
 
 	public static void Begin(TextWriter writer)
 	{
-		output = writer;
 		Engine.Begin(writer, levels);
 		Screen();
 	}
@@ -48,7 +46,7 @@ public static class Host
 				var button = buttons.Keys.FirstOrDefault(b => b.activeInHierarchy && b.name == w[1]);
 				if (button == null)
 				{
-					output.WriteLine("no button " + w[1]);
+					Engine.output.WriteLine("no button " + w[1]);
 					return;
 				}
 				button.SendMessage("OnClick");
@@ -74,14 +72,14 @@ public static class Host
 				var b = Nearest(w[2]);
 				if (a == null || b == null)
 				{
-					output.WriteLine("nothing tagged " + (a == null ? w[1] : w[2]));
+					Engine.output.WriteLine("nothing tagged " + (a == null ? w[1] : w[2]));
 					return;
 				}
 				Engine.Contact(a, b);
 				Engine.Frame(FrameLength);
 				break;
 			default:
-				output.WriteLine("wait S | tap NAME | swipe up|left|right | escape | touch TAG TAG");
+				Engine.output.WriteLine("wait S | tap NAME | swipe up|left|right | escape | touch TAG TAG");
 				return;
 		}
 		Screen();
@@ -101,15 +99,15 @@ public static class Host
 		if (laidOut)
 			Engine.Frame(FrameLength);
 		laidOut = false;
-		output.WriteLine("== " + levels[Application.loadedLevel].name);
-		output.WriteLine("labels: " + string.Join(" ", labels.Where(l => l.gameObject.activeInHierarchy).Select(l => l.gameObject.name + "=" + l.text)));
-		output.WriteLine("buttons: " + string.Join(" ", buttons.Keys.Where(b => b.activeInHierarchy).Select(b => b.name)));
+		Engine.output.WriteLine("== " + levels[Application.loadedLevel].name);
+		Engine.output.WriteLine("labels: " + string.Join(" ", labels.Where(l => l.gameObject.activeInHierarchy).Select(l => l.gameObject.name + "=" + l.text)));
+		Engine.output.WriteLine("buttons: " + string.Join(" ", buttons.Keys.Where(b => b.activeInHierarchy).Select(b => b.name)));
 		var runner = GameObject.Find("spinScene");
 		if (runner)
 		{
 			var p = runner.GetComponent<player>();
 			bool dead = p.ArcherDie || GameObject.FindGameObjectWithTag("Horse").GetComponent<HorseScript>().Die;
-			output.WriteLine(FormattableString.Invariant($"speed {p.speed} x {runner.transform.position.x:0.00} z {runner.transform.position.z:0.00} dead {(dead ? "yes" : "no")}"));
+			Engine.output.WriteLine(FormattableString.Invariant($"speed {p.speed} x {runner.transform.position.x:0.00} z {runner.transform.position.z:0.00} dead {(dead ? "yes" : "no")}"));
 		}
 	}
 
@@ -148,11 +146,17 @@ public static class Host
 		return go;
 	}
 
-	static void Menu()
+	// A level's buttons and labels replace the last level's.
+	static void LayOut(Action level)
 	{
 		laidOut = true;
 		buttons.Clear();
 		labels.Clear();
+		level();
+	}
+
+	static void Menu()
+	{
 		var menu = Child(null, "Menu");
 		var click = menu.AddComponent<ButtonClick>();
 		var sounds = menu.AddComponent<MainManuSounds>();
@@ -175,9 +179,6 @@ public static class Host
 
 	static void Game()
 	{
-		laidOut = true;
-		buttons.Clear();
-		labels.Clear();
 		var spin = Sound(Child(null, "spinScene", "Spinscene"));
 		var run = spin.AddComponent<player>();
 		spin.AddComponent<TilesCreates>();

@@ -12,7 +12,6 @@ public class GameTests
 	static PathGeneration Path => GameObject.Find("General Script").GetComponent<PathGeneration>();
 	static AudioSource Sound(string tag) => GameObject.FindGameObjectWithTag(tag).GetComponent<AudioSource>();
 	static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
-	static bool Shown(string name) => GameObject.Find(name) != null;
 	static float Z => Runner.transform.position.z;
 
 	static StringWriter Game(params string[] lines)
@@ -125,7 +124,7 @@ public class GameTests
 		Host.Do("touch Magnetpoint BlueGem");
 		Assert.Equal(1, Score.gems);
 		Assert.True(Sound("audiocoin").isPlaying);
-		Assert.Equal("1", GameObject.Find("Gemslable").GetComponent<UILabel>().text);
+		Assert.Equal("1", Find<UILabel>("Gemslable").text);
 		Assert.Single(GameObject.FindGameObjectsWithTag("BlueGem"), g => g.GetComponent<BlueGems>().Startmoving);
 		Host.Do("wait 4");
 		Assert.False(group || gem);
@@ -265,15 +264,15 @@ public class GameTests
 		(score, z) = (Score.Score, Z);
 		Host.Do("wait 2");
 		Assert.InRange(Score.Score - score, 13 * (Z - z), 20 * (Z - z));
-		Assert.Equal(Score.Score.ToString(), GameObject.Find("Scorelable").GetComponent<UILabel>().text);
-		Assert.Equal("2", GameObject.Find("keylabel").GetComponent<UILabel>().text);
+		Assert.Equal(Score.Score.ToString(), Find<UILabel>("Scorelable").text);
+		Assert.Equal("2", Find<UILabel>("keylabel").text);
 		Host.Do("touch Horse Hurdle");
 		score = Score.Score;
 		Host.Do("wait 3");
 		Assert.Equal(score, Score.Score);
 		Host.Do("wait 3");
-		Assert.Equal(score.ToString(), GameObject.Find("Scorelbl").GetComponent<UILabel>().text);
-		Assert.Equal("0", GameObject.Find("Gemslbl").GetComponent<UILabel>().text);
+		Assert.Equal(score.ToString(), Find<UILabel>("Scorelbl").text);
+		Assert.Equal("0", Find<UILabel>("Gemslbl").text);
 	}
 
 	[Fact]

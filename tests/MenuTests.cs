@@ -5,7 +5,6 @@ using static StartTests;
 
 public class MenuTests
 {
-	static bool Shown(string name) => GameObject.Find(name) != null;
 
 	[Fact]
 	public void FirstStartTurnsSoundAndMusicOnLogsTheScreenAndLoadsAnAd()

@@ -16,6 +16,8 @@ public class StartTests
 		return output;
 	}
 
+	public static bool Shown(string name) => GameObject.Find(name) != null;
+
 	public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
 	[Fact]
