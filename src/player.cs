@@ -31,6 +31,7 @@ public class player : MonoBehaviour
 	private float positionLeftlock;
 	private float positionRightlock;
 	public bool arrowtimer = true;
+	private bool speeduptimer;
 	public GameObject RightHand;
 	public GameObject Arrow;
 	private GameObject CloneArrow;
@@ -235,13 +236,17 @@ public class player : MonoBehaviour
 		if (this.objHorse.speedup)
 		{
 			this.speed = 70;
-			if (this.objHorse.Headstart)
+			if (!this.speeduptimer)
 			{
-				base.StartCoroutine(this.WaitSpeedup(10f));
-			}
-			else
-			{
-				base.StartCoroutine(this.WaitSpeedup(7f));
+				this.speeduptimer = true;
+				if (this.objHorse.Headstart)
+				{
+					base.StartCoroutine(this.WaitSpeedup(10f));
+				}
+				else
+				{
+					base.StartCoroutine(this.WaitSpeedup(7f));
+				}
 			}
 			this.horse.animation["horseRun"].speed = 1.5f;
 			this.archer.animation["runHorseBow"].speed = 1.5f;
@@ -304,6 +309,7 @@ public class player : MonoBehaviour
 	{
 		yield return new WaitForSeconds(timer);
 		this.speedupRelaxation = true;
+		this.speeduptimer = false;
 		this.objHorse.speedup = false;
 		this.objHorse.Headstart = false;
 		this.horse.animation["horseRun"].speed = 1f;
