@@ -96,8 +96,8 @@ public class ScoreGame : MonoBehaviour {
 				Gemslbl.text = gems.ToString ();
 				Scorelbl.text = Score.ToString ();
 				Gemslable.text = gems.ToString ();
-				keylabel.text = keysss.ToString ();
 				keysss = PlayerPrefs.GetInt ("keys");
+				keylabel.text = keysss.ToString ();
 				if (horseScript.Die && !SaveMeButtonFalse) {
 						StartCoroutine (SaveMeWait (1.0f));
 						if (SaveMeButton) {
@@ -144,6 +144,8 @@ public class ScoreGame : MonoBehaviour {
 						SaveMebtn.SetActive (false);
 						DeadControl.SetActive (false);
 						PlayerPrefs.SetInt ("keys", PlayerPrefs.GetInt ("keys")-1);
+						StopAllCoroutines ();
+						PrevoiusSecondScore = (int)(horseScript.SpinSceneposition.z);
 						SaveMe = true;
 						temp = true;
 						SaveMeButton = false;

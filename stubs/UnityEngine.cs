@@ -118,6 +118,7 @@ namespace UnityEngine
 		internal bool started;
 
 		public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
+		public void StopAllCoroutines() => Engine.waiting.RemoveAll(w => w.owner == this);
 		public static void print(object message) => Debug.Log(message);
 
 		internal void Call(string method, object arg = null)
@@ -383,7 +384,7 @@ namespace UnityEngine
 		internal static int? nextLevel;
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly Dictionary<Object, float> doomed = new Dictionary<Object, float>();
-		static readonly List<(MonoBehaviour owner, IEnumerator routine, float at)> waiting = new List<(MonoBehaviour, IEnumerator, float)>();
+		internal static readonly List<(MonoBehaviour owner, IEnumerator routine, float at)> waiting = new List<(MonoBehaviour, IEnumerator, float)>();
 
 		// Starts a new run: all state cleared, the first level laid out.
 		public static void Begin(TextWriter writer, params (string name, Action layOut)[] levelList)

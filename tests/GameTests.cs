@@ -174,6 +174,10 @@ public class GameTests
 		Assert.InRange(Runner.speed, speed, speed + 2);
 		Host.Do("touch Horse Hurdle");
 		Assert.False(Horse.Die);
+		Drop(Path.Speedup);
+		Host.Do("touch Horse Speedup");
+		Host.Do("wait 1");
+		Assert.Equal(70, Runner.speed);
 		Host.Do("wait 10");
 		Host.Do("touch Horse Hurdle");
 		Assert.True(Horse.Die);
@@ -226,6 +230,19 @@ public class GameTests
 		Host.Do("wait 5");
 		Assert.True(Shown("GameControl") && !Shown("DeadControl"));
 		Assert.True(Z > died + 90);
+
+		Game("wait 1");
+		Drop(Path.Straight[1]);
+		Host.Do("touch Horse Hurdle");
+		Host.Do("wait 3");
+		int score = Score.Score;
+		Host.Do("tap SaveMebtn");
+		Host.Do("wait 2");
+		Assert.True(Score.Score > score);
+		Drop(Path.Straight[1]);
+		Host.Do("touch Horse Hurdle");
+		Host.Do("wait 4");
+		Assert.True(Shown("SaveMebtn") && !Shown("DeadControl"));
 	}
 
 	[Fact]
