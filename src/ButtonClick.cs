@@ -208,7 +208,7 @@ public class ButtonClick : MonoBehaviour {
 				}
 		
 		if (gameObject.name == "RateUs") {
-						Application.OpenURL ("https://play.google.com/store/apps/details?id=com.animal.hunting.sniper.shooting");
+						Application.OpenURL ("https://play.google.com/store/apps/details?id=com.prirotor.dungeon.archer.run");
 				}		
 		if (gameObject.name == "Share") {
 

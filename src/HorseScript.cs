@@ -15,6 +15,7 @@ public class HorseScript : MonoBehaviour {
 	public bool Headstart;
 	public bool magnet;
 	private bool magnettimer;	private ScoreGame Scoregems;
+	private int magnets;
 	public Vector3 SpinSceneposition;
 		
 	AudioSource HorseRunningSound;
@@ -112,8 +113,10 @@ public class HorseScript : MonoBehaviour {
 	IEnumerator WaitMagnet(float wait)
 	{
 		magnettimer = false;
+		int pickup = ++magnets;
 		yield return new WaitForSeconds(wait);
-		magnet = false;
+		if (pickup == magnets)
+			magnet = false;
 		
 	}
 	

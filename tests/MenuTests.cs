@@ -93,7 +93,7 @@ public class MenuTests
 		new GameObject("RateUs").AddComponent<ButtonClick>().gameObject.SendMessage("OnClick");
 		new GameObject("MoreGame").AddComponent<ButtonClick>().gameObject.SendMessage("OnClick");
 		new GameObject("Share").AddComponent<ButtonClick>().gameObject.SendMessage("OnClick");
-		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.animal.hunting.sniper.shooting", output.ToString());
+		Assert.Contains("OpenURL https://play.google.com/store/apps/details?id=com.prirotor.dungeon.archer.run\n", output.ToString());
 		Assert.Contains("OpenURL https://play.google.com/store/apps/developer?id=Example+Studio", output.ToString());
 		new GameObject("No").AddComponent<ButtonClick>().gameObject.SendMessage("OnClick");
 		Assert.False(Engine.quit);
