@@ -413,8 +413,7 @@ namespace UnityEngine
 				b.Call("Update");
 			foreach (var w in waiting.ToList().Where(w => w.at <= Time.time))
 			{
-				waiting.Remove(w);
-				if (w.owner && w.owner.gameObject.activeInHierarchy)
+				if (waiting.Remove(w) && w.owner && w.owner.gameObject.activeInHierarchy)
 					Step(w.owner, w.routine);
 			}
 			foreach (var d in doomed.Where(d => d.Value <= Time.time).ToList())
