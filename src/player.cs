@@ -1,8 +1,5 @@
-using System;
 using System.Collections;
-using System.Runtime;
 using UnityEngine;
-using AnimationOrTween;
 
 public class player : MonoBehaviour
 {
@@ -25,7 +22,7 @@ public class player : MonoBehaviour
 	private float second = 1f;
 	public bool dontMove;
 	public int SpeedLeftRight;
-	private player.playerstate state;
+	private playerstate state;
 	public int movement;
 	public float movementposition;
 	private float positionLeftlock;
@@ -86,29 +83,29 @@ public class player : MonoBehaviour
 			
 			switch (this.state)
 			{
-			case player.playerstate.run:
+			case playerstate.run:
 				
 				this.horseAnimation = "horseRun";
 				this.archerAnimation = "runHorseBow";
 				break;
-			case player.playerstate.jump:
+			case playerstate.jump:
 				
 				this.jump();
 				this.horseAnimation = "horseJump";
 				this.archerAnimation = "jumpHorse";
 				break;
-			case player.playerstate.bow:
+			case playerstate.bow:
 				
 				this.horseAnimation = "horseRun";
 				this.archerAnimation = "idleHorseBowShoot";
 				this.shoot = true;
 				break;
-			case player.playerstate.rightTurn:
+			case playerstate.rightTurn:
 				
 				this.horseAnimation = "horseSpinRight";
 				this.archerAnimation = "spinRightHorse";
 				break;
-			case player.playerstate.leftTurn:
+			case playerstate.leftTurn:
 				
 				this.horseAnimation = "horseSpinLeft";
 				this.archerAnimation = "spinLeftHorse";
@@ -116,7 +113,7 @@ public class player : MonoBehaviour
 			}
 			if (Input.touchCount == 0)
 			{
-				this.state = player.playerstate.run;
+				this.state = playerstate.run;
 			}
 			else
 			{
@@ -136,13 +133,13 @@ public class player : MonoBehaviour
 					{
 						if (!this.objHorse.speedup)
 						{
-							this.state = player.playerstate.jump;
-							base.audio.PlayOneShot(this.Horsejumpsound);
+							this.state = playerstate.jump;
+							audio.PlayOneShot(this.Horsejumpsound);
 						}
 					}
 					else if (this.fp.x - this.lp.x > 80f)
 					{
-						this.state = player.playerstate.leftTurn;
+						this.state = playerstate.leftTurn;
 						if (this.movement > 0)
 						{
 							this.movement = 0;
@@ -155,7 +152,7 @@ public class player : MonoBehaviour
 					}
 					else if (this.fp.x - this.lp.x < -80f)
 					{
-						this.state = player.playerstate.rightTurn;
+						this.state = playerstate.rightTurn;
 						if (this.movement < 0)
 						{
 							this.movement = 0;
@@ -191,43 +188,43 @@ public class player : MonoBehaviour
 				}
 				if (this.transform.position.x > 0f && !this.dontMove)
 				{
-					this.transform.Translate(-(float)this.SpeedLeftRight * Time.deltaTime, 0f, 0f);
+					this.transform.Translate(-this.SpeedLeftRight * Time.deltaTime, 0f, 0f);
 				}
 				if (this.transform.position.x < 0f && !this.dontMove)
 				{
-					this.transform.Translate((float)this.SpeedLeftRight * Time.deltaTime, 0f, 0f);
+					this.transform.Translate(this.SpeedLeftRight * Time.deltaTime, 0f, 0f);
 				}
 			}
 			if (this.movement == 1)
 			{
-				if ((double)this.transform.position.x > 2.8)
+				if (this.transform.position.x > 2.8)
 				{
 					this.dontMove = true;
-					Vector3 position2 = this.transform.position;
-					position2.x = this.movementposition;
-					this.transform.position = position2;
+					Vector3 position = this.transform.position;
+					position.x = this.movementposition;
+					this.transform.position = position;
 				}
 				if (this.transform.position.x <= this.positionRightlock && !this.dontMove)
 				{
-					this.transform.Translate((float)this.SpeedLeftRight * Time.deltaTime, 0f, 0f);
+					this.transform.Translate(this.SpeedLeftRight * Time.deltaTime, 0f, 0f);
 				}
 			}
 			if (this.movement == -1)
 			{
-				if ((double)this.transform.position.x < -2.8)
+				if (this.transform.position.x < -2.8)
 				{
 					this.dontMove = true;
-					Vector3 position3 = this.transform.position;
-					position3.x = -this.movementposition;
-					this.transform.position = position3;
+					Vector3 position = this.transform.position;
+					position.x = -this.movementposition;
+					this.transform.position = position;
 				}
 				if (this.transform.position.x >= this.positionLeftlock && !this.dontMove)
 				{
-					this.transform.Translate(-(float)this.SpeedLeftRight * Time.deltaTime, 0f, 0f);
+					this.transform.Translate(-this.SpeedLeftRight * Time.deltaTime, 0f, 0f);
 				}
 			}
 		}
-		this.transform.Translate(0f, 0f, (float)this.speed * Time.deltaTime);
+		this.transform.Translate(0f, 0f, this.speed * Time.deltaTime);
 		if (this.speed > 30)
 		{
 			this.horse.animation["horseJump"].speed = 1.2f;
@@ -241,11 +238,11 @@ public class player : MonoBehaviour
 				this.speeduptimer = true;
 				if (this.objHorse.Headstart)
 				{
-					base.StartCoroutine(this.WaitSpeedup(10f));
+					StartCoroutine(this.WaitSpeedup(10f));
 				}
 				else
 				{
-					base.StartCoroutine(this.WaitSpeedup(7f));
+					StartCoroutine(this.WaitSpeedup(7f));
 				}
 			}
 			this.horse.animation["horseRun"].speed = 1.5f;
@@ -257,7 +254,7 @@ public class player : MonoBehaviour
 			if (this.second <= Time.time && this.speed < 40)
 			{
 				this.PrevoiusSpeedHorse++;
-				this.second = Time.time + (float)this.incremental;
+				this.second = Time.time + this.incremental;
 				if (this.speed > 25)
 				{
 					this.incremental++;
@@ -266,7 +263,7 @@ public class player : MonoBehaviour
 		}
 		if (this.speedupRelaxation)
 		{
-			base.StartCoroutine(this.WaitspeedupRelaxation(2f));
+			StartCoroutine(this.WaitspeedupRelaxation(2f));
 		}
 	}
 
@@ -275,7 +272,6 @@ public class player : MonoBehaviour
 	{
 		yield return new WaitForSeconds(wait);
 		this.speedupRelaxation = false;
-		yield break;
 	}
 
 	
@@ -292,8 +288,7 @@ public class player : MonoBehaviour
 	private IEnumerator ArrowWait()
 	{
 		yield return new WaitForSeconds(0.3f);
-		this.CloneArrow = (GameObject)UnityEngine.Object.Instantiate(this.Arrow, this.RightHand.transform.position, this.RightHand.transform.rotation);
-		yield break;
+		this.CloneArrow = (GameObject)Instantiate(this.Arrow, this.RightHand.transform.position, this.RightHand.transform.rotation);
 	}
 
 	
@@ -301,7 +296,6 @@ public class player : MonoBehaviour
 	{
 		yield return new WaitForSeconds(timer);
 		this.arrowtimer = true;
-		yield break;
 	}
 
 	
@@ -314,7 +308,6 @@ public class player : MonoBehaviour
 		this.objHorse.Headstart = false;
 		this.horse.animation["horseRun"].speed = 1f;
 		this.archer.animation["runHorseBow"].speed = 1f;
-		yield break;
 	}
 
 	
@@ -322,10 +315,10 @@ public class player : MonoBehaviour
 	{
 		if (!this.objHorse.speedup && this.arrowtimer)
 		{
-			base.audio.PlayOneShot(this.arrow);
-			this.state = player.playerstate.bow;
-			base.StartCoroutine(this.ArrowWait());
-			base.StartCoroutine(this.WaitArrowTimer(0.8f));
+			audio.PlayOneShot(this.arrow);
+			this.state = playerstate.bow;
+			StartCoroutine(this.ArrowWait());
+			StartCoroutine(this.WaitArrowTimer(0.8f));
 			this.arrowtimer = false;
 		}
 	}
