@@ -16,13 +16,13 @@ public class BlueGems : MonoBehaviour {
 	private player Player;
 	public bool aa;
 	public AudioClip coinsound;
-	private AudioSource audiogamobject;
+	private AudioSource coinAudio;
 	// Use this for initialization
 	void Start () {
 		aa = false;
 		magnet = true;
 				Player = GameObject.FindGameObjectWithTag ("Spinscene").GetComponent<player> ();
-		audiogamobject = GameObject.FindGameObjectWithTag ("audiocoin").GetComponent<AudioSource>() ;
+		coinAudio = GameObject.FindGameObjectWithTag ("audiocoin").GetComponent<AudioSource>() ;
 		Startmoving = false;
 		ObjHorse = GameObject.FindGameObjectWithTag ("Horse").GetComponent<HorseScript> ();
 	Magnetpoint = GameObject.FindGameObjectWithTag ("Magnetpoint");
@@ -59,7 +59,7 @@ public class BlueGems : MonoBehaviour {
 	{
 	   if (col.gameObject.tag == "Magnetpoint")
 		{
-					audiogamobject.Play ();
+					coinAudio.Play ();
 			ScoreGameScript.gems = ScoreGameScript.gems + 1;
 			// Clearing magnet stops the Magnetpoint pull so only the CoinMove movement applies.
 			magnet = false;

@@ -7,14 +7,14 @@ using System.Collections;
 /// </summary>
 public class HorseScript : MonoBehaviour {
 	public bool Die;
-    private player obj;
-	private BoxCollider colliderr;
+    private player playerScript;
+	private BoxCollider boxCollider;
 	public  Collider[] neighbourcol; 
 	public GameObject archer;
 	public bool speedup;// checks in other script because of speedup in less collider sites
 	public bool Headstart;
 	public bool magnet;
-	private bool magnettimer;	private ScoreGame Scoregems;
+	private bool magnettimer;	private ScoreGame ScoreGameScript;
 	private int magnets;
 	public Vector3 SpinSceneposition;
 		
@@ -34,22 +34,22 @@ public class HorseScript : MonoBehaviour {
 		HorseRunningSound=GameObject.FindGameObjectWithTag("AudioHorseRunning").GetComponent<AudioSource>();
 		PlayerDeathSound=GameObject.FindGameObjectWithTag("AudioPlayerDeath").GetComponent<AudioSource>();
 	 
-	colliderr = this.gameObject.collider as BoxCollider;
-	obj = GameObject.Find("spinScene").GetComponent<player>();     //accesses the other script
-	Scoregems = GameObject.Find ("General Script").GetComponent<ScoreGame> ();
+	boxCollider = this.gameObject.collider as BoxCollider;
+	playerScript = GameObject.Find("spinScene").GetComponent<player>();     //accesses the other script
+	ScoreGameScript = GameObject.Find ("General Script").GetComponent<ScoreGame> ();
 				
 	}
 	
 	void Update () {
 	
-	if(!obj.grounded)        //if away from ground it increases the collider area such that obstacles don kill the hrse in the air
+	if(!playerScript.grounded)        //if away from ground it increases the collider area such that obstacles don kill the hrse in the air
 		{
 		
 		HorseRunningSound.Stop();
          // Raises the collider center from 1.6 to 3.8 while airborne. colliderWait lowers it after
          // 0.8 s above speed 30, otherwise after 1.2 s.
-         colliderr.center = new Vector3(0,3.8f,0);
-			if(obj.speed>30)
+         boxCollider.center = new Vector3(0,3.8f,0);
+			if(playerScript.speed>30)
 			{
 				StartCoroutine(colliderWait(0.8f));
 			}
@@ -72,7 +72,7 @@ public class HorseScript : MonoBehaviour {
 
 		// Revive only runs when both Die and SaveMe are set. Hurdles and zombies within 40 units
 		// of the archer are deactivated, not destroyed.
-		if (Die == true && Scoregems.SaveMe==true) {
+		if (Die == true && ScoreGameScript.SaveMe==true) {
 
 
 
@@ -87,11 +87,11 @@ public class HorseScript : MonoBehaviour {
 								}
 						}
 						// Returns the player to the position recorded at the fatal hit.
-						obj.transform.position = SpinSceneposition;
-			obj.ArcherDie=false;
-			    obj.enableHorse=false;
+						playerScript.transform.position = SpinSceneposition;
+			playerScript.ArcherDie=false;
+			    playerScript.enableHorse=false;
 						Die = false;
-						Scoregems.SaveMe = false;
+						ScoreGameScript.SaveMe = false;
 				}
 		if (Die == true) {
 						HorseRunningSound.Stop ();
@@ -107,7 +107,7 @@ public class HorseScript : MonoBehaviour {
 	IEnumerator colliderWait(float wait)         //returns the collider shifts back to the centre
 	{
 		yield return new WaitForSeconds(wait);
-     colliderr.center = new Vector3(0,1.6f,0);
+     boxCollider.center = new Vector3(0,1.6f,0);
 
 	}
 	IEnumerator WaitMagnet(float wait)
@@ -129,7 +129,7 @@ public class HorseScript : MonoBehaviour {
 			{
 			HorseRunningSound.Play();
 			}
-			obj.grounded=true;                   //check above
+			playerScript.grounded=true;                   //check above
 		}
 		
 	}
@@ -138,14 +138,14 @@ public class HorseScript : MonoBehaviour {
 	{
 
 				// While speedup or speedupRelaxation is set, hurdles and zombies are ignored.
-				if (speedup == false && obj.speedupRelaxation == false) {
+				if (speedup == false && playerScript.speedupRelaxation == false) {
 						if (coll.gameObject.tag == "Hurdle") {
 							// Sound and position are recorded only on the first hurdle hit, so
 							// later contacts keep the original revive spot.
 							if(Die==false)
 							{
 							PlayerDeathSound.Play();
-							SpinSceneposition=obj.transform.position;                            
+							SpinSceneposition=playerScript.transform.position;                            
 							}
 								Die = true;
 
@@ -161,7 +161,7 @@ public class HorseScript : MonoBehaviour {
 
 						}
 						if (coll.gameObject.tag == "Zombie") {
-								SpinSceneposition = obj.transform.position;
+								SpinSceneposition = playerScript.transform.position;
 						
 								Die = true;
 
@@ -199,7 +199,7 @@ public class HorseScript : MonoBehaviour {
 
 						if (coll.gameObject.tag == "Multiplier") {
 						audio.PlayOneShot(Multipliersound);
-								Scoregems.multiplier2 = true;
+								ScoreGameScript.multiplier2 = true;
 						Destroy(coll.gameObject);
 				
 				}
