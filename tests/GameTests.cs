@@ -6,10 +6,10 @@ using static StartTests;
 
 public class GameTests
 {
-	static player Runner => GameObject.Find("spinScene").GetComponent<player>();
+	static player Runner => Find<player>("spinScene");
 	static HorseScript Horse => GameObject.FindGameObjectWithTag("Horse").GetComponent<HorseScript>();
-	static ScoreGame Score => GameObject.Find("General Script").GetComponent<ScoreGame>();
-	static PathGeneration Path => GameObject.Find("General Script").GetComponent<PathGeneration>();
+	static ScoreGame Score => Find<ScoreGame>("General Script");
+	static PathGeneration Path => Find<PathGeneration>("General Script");
 	static AudioSource Sound(string tag) => GameObject.FindGameObjectWithTag(tag).GetComponent<AudioSource>();
 	static int Count(string tag) => GameObject.FindGameObjectsWithTag(tag).Length;
 	static float Z => Runner.transform.position.z;
